@@ -1,0 +1,15 @@
+namespace DCM {
+	/// <summary>
+	/// Member names match standard Unity shader property names such as _MainTex.
+	/// </summary>
+	[System.Serializable]
+	public enum CommonShaderProperties {
+		_MainTex = 0,
+		_BumpMap = 1,
+		_Cube = 2,
+		_DecalTex = 3,
+		_Detail = 4,
+		_ParallaxMap = 5,
+		Other = 6,
+	}
+}

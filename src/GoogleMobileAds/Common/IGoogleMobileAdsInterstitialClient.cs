@@ -1,0 +1,14 @@
+using GoogleMobileAds.Api;
+
+namespace GoogleMobileAds.Common {
+	internal interface IGoogleMobileAdsInterstitialClient {
+		void CreateInterstitialAd(string adUnitId);
+		void LoadAd(AdRequest request);
+		/// <summary>
+		/// Callers can test readiness here before calling ShowInterstitial.
+		/// </summary>
+		bool IsLoaded();
+		void ShowInterstitial();
+		void DestroyInterstitial();
+	}
+}

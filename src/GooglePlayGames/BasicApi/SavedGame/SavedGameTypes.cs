@@ -1,0 +1,57 @@
+using System;
+
+namespace GooglePlayGames.BasicApi.SavedGame {
+	/// <summary>
+	/// Both conflicting versions arrive with their data; one is picked through
+	/// resolver.ChooseMetadata.
+	/// </summary>
+	public delegate void ConflictCallback(IConflictResolver resolver, ISavedGameMetadata original, byte[] originalData, ISavedGameMetadata unmerged, byte[] unmergedData);
+
+	public enum ConflictResolutionStrategy {
+		UseLongestPlaytime = 0,
+		UseOriginal = 1,
+		UseUnmerged = 2,
+	}
+
+	public enum DataSource {
+		ReadCacheOrNetwork = 0,
+		ReadNetworkOnly = 1,
+	}
+
+	public interface IConflictResolver {
+		void ChooseMetadata(ISavedGameMetadata chosenMetadata);
+	}
+
+	public interface ISavedGameMetadata {
+		bool IsOpen { get; }
+		string Filename { get; }
+		string Description { get; }
+		string CoverImageURL { get; }
+		TimeSpan TotalTimePlayed { get; }
+		DateTime LastModifiedTimestamp { get; }
+	}
+
+	/// <summary>
+	/// Success is the only positive value; every error is negative.
+	/// </summary>
+	public enum SavedGameRequestStatus {
+		Success = 1,
+		TimeoutError = -1,
+		InternalError = -2,
+		AuthenticationError = -3,
+		BadInputError = -4,
+	}
+
+	/// <summary>
+	/// UserClosedUI is also positive, so test for SavedGameSelected, not above zero, to know a game
+	/// was chosen.
+	/// </summary>
+	public enum SelectUIStatus {
+		SavedGameSelected = 1,
+		UserClosedUI = 2,
+		InternalError = -1,
+		TimeoutError = -2,
+		AuthenticationError = -3,
+		BadInputError = -4,
+	}
+}

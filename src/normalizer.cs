@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class normalizer : MonoBehaviour {
+	
+	public Rect t;
+	GUITexture te;
+	// Use this for initialization
+	void Start () {
+		
+		te = gameObject.GetComponent<GUITexture>();
+		if (gameObject.tag == "Left") {
+			// The pad is square, a quarter of the screen width; at 1000 px it is 250 px, inset at
+			// (100, 45).
+			float left = 0.25f*Screen.width;
+			t.width = 0.25f*Screen.width;
+			t.height = 0.25f*Screen.width;
+			t.x = left/2.5f;
+			t.y = (left/5.5f);
+			te.pixelInset=t;
+		}
+		
+		if (gameObject.tag == "Right") {
+			float right = 0.25f*Screen.width;
+			t.width = 0.25f*Screen.width;
+			t.height = 0.25f*Screen.width;
+			// At 1000 px wide, x is 700, so the pad ends at 950.
+			t.x = (right*7)/2.5f;
+			t.y = (right/5.5f);
+			te.pixelInset=t;
+		}
+	}
+	
+	void Awake () {
+		
+	}
+	
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
