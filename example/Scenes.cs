@@ -71,7 +71,9 @@ public static class Scenes
         return t;
     }
 
-    /// <summary>The ButtonsTruck or ButtonsExc prefab, laid out for a 1280 by 720 screen, y from the bottom.</summary>
+    /// <summary>The ButtonsTruck or ButtonsExc prefab, laid out for a 1280 by 720 screen, y from the bottom.
+    /// Truck and Tipper sit apart, so that the tap which hands over control is not read again by the
+    /// vehicle that takes it in the same frame.</summary>
     static void ButtonSet(string name, bool excavator)
     {
         var set = new GameObject(name);
@@ -86,7 +88,7 @@ public static class Scenes
         Button(set, "Horn", 760, 30, 100, 80);
         Button(set, "SeatBeltON", 20, 620, 80, 80);
         Button(set, "SeatBeltOFF", 20, 620, 80, 80);
-        Button(set, "Truck", 300, 620, 140, 80);
+        Button(set, "Truck", 140, 620, 140, 80);
         Button(set, "Lock", 460, 620, 140, 80);
         Button(set, "Tipper", 300, 620, 140, 80);
         if (excavator) Button(set, "Lockoff", 460, 620, 140, 80).enabled = false;
@@ -211,8 +213,8 @@ public static class Scenes
         GUISkin skin = Skin();
 
         GameObject sound = Make("SoundManager");
-        Sounds(sound, "VehicleSounds", "Engine", "Brake", "Horn", "Start");
-        foreach (AudioSource s in Sounds(sound, "ExcavatorSounds", "Idle", "Boom", "Swing", "Bucket", "Dipper")) s.enabled = false;
+        AudioSource[] vehicleSounds = Sounds(sound, "VehicleSounds", "EngineSound", "BrakeSound", "HornSound", "StartSound");
+        foreach (AudioSource s in Sounds(sound, "ExcavatorSounds", "IdleSound", "BoomSound", "SwingSound", "BucketSound", "DipperSound")) s.enabled = false;
         GameObject canvas = Make("Canvas");
         GameObject marks = Make("Marks", canvas);
         marks.AddComponent<RectTransform>().rect = new Rect(0, 0, 100, 30);
@@ -236,6 +238,7 @@ public static class Scenes
         gm.buttonsTexture = new Texture2D { name = "Panel" };
         gm.rateUsDialogue = new Texture2D { name = "RateUs" };
         truck.gameController = excavator.gameController = gm;
+        truck.soundManager = excavator.soundManager = vehicleSounds;
         ExcavatorOperationScript op = Arm(excavator.gameObject, gm, left, right);
         BucketPickerScript picker = op.GetComponentInChildren<BucketPickerScript>();
         foreach (DipperTruckSnowCatch c in new[] { Catch("TruckBed", truck.gameObject, "Truck", "TruckSand", -2), Catch("Hole", null, "Hole", "HoleSand", 20) })
