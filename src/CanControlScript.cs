@@ -1196,9 +1196,10 @@ public class CanControlScript : MonoBehaviour {
 		levelClear=true;
 		CheckNextLevel ();
 
-		// The game only counts as complete after Level_10 with at least 50 marks, the same
-		// threshold that colours the grade green.
-		if (Application.loadedLevelName == "Level_10" && marks >= 50) {
+		// The game only counts as complete after level 10 with at least 50 marks, the same
+		// threshold that colours the grade green. Levels 2 to 10 share one scene, so the level is
+		// read from the GameManager, not from the scene's name.
+		if (gameController.Level == 10 && marks >= 50) {
 		
 			PlayerPrefs.SetString("GameComplete","TRUE");
 		}
