@@ -87,7 +87,7 @@ public static class Program
         return null;
     }
 
-    /// <summary>Prints the new log lines, then the labels, boxes and buttons of the last frame if they changed.</summary>
+    /// <summary>Prints the new log lines, then what the GUI drew in the last frame if it changed.</summary>
     static void Report()
     {
         foreach (string l in Engine.Log) Console.WriteLine("  " + l);
@@ -98,7 +98,8 @@ public static class Program
             Rect r = d.position;
             string where = string.Format(Invariant, " at {0:0},{1:0}", r.x, r.y) + (r.width > 0 ? string.Format(Invariant, " {0:0}x{1:0}", r.width, r.height) : "");
             if (d.kind == "button") now.Add("button " + d.style.name + where);
-            else if (d.kind != "texture") now.Add(d.kind + " \"" + d.text + "\"" + where);
+            else if (d.kind == "texture") now.Add("texture " + d.text + where);
+            else now.Add(d.kind + " \"" + d.text + "\"" + where);
         }
         if (string.Join("\n", now) == string.Join("\n", shown)) return;
         shown = now;

@@ -97,7 +97,7 @@ namespace UnityEngine
             GUI.Begin();
             Each("OnGUI");
             foreach (var d in destroyQueue.ToArray())
-                if (d.Key <= Time.time && destroyQueue.Remove(d)) Remove(d.Value as GameObject ?? ((Component)d.Value).gameObject);
+                if (d.Key <= Time.time && destroyQueue.Remove(d)) Remove(d.Value);
             Input.EndFrame();
         }
 
@@ -107,8 +107,18 @@ namespace UnityEngine
                 if (b.started && !b.destroyed && b.isActiveAndEnabled) Run(b, method, null);
         }
 
-        internal static void Remove(GameObject go)
+        /// <summary>Destroys a component alone, or an object with its children.</summary>
+        internal static void Remove(Object obj)
         {
+            var component = obj as Component;
+            if (component != null)
+            {
+                component.destroyed = true;
+                component.gameObject.components.Remove(component);
+                if (component is Behaviour) behaviours.Remove((Behaviour)component);
+                return;
+            }
+            var go = (GameObject)obj;
             go.destroyed = true;
             objects.Remove(go);
             foreach (Component c in go.components)
