@@ -60,11 +60,11 @@ namespace UnityEngine
             Wake(null);
         }
 
-        /// <summary>Calls Awake on the behaviours of the active objects under root (all, when null) that have not woken.</summary>
+        /// <summary>Calls Awake on the behaviours of the active objects in root's tree (all, when null) that have not woken.</summary>
         internal static void Wake(GameObject root)
         {
             foreach (Behaviour b in behaviours.ToArray())
-                if (!b.awoken && b.gameObject.activeInHierarchy && (root == null || b.transform.root == root.transform))
+                if (!b.awoken && b.gameObject.activeInHierarchy && (root == null || b.transform.root == root.transform.root))
                 {
                     b.awoken = true;
                     Run(b, "Awake", null);

@@ -81,7 +81,6 @@ namespace UnityEngine
     /// <summary>A flat screen element; pixelInset is its rect in screen pixels, y from the bottom.</summary>
     public class GUITexture : Behaviour
     {
-        public Texture texture;
         public Rect pixelInset;
         public bool HitTest(Vector3 screenPosition) { return pixelInset.Contains(new Vector2(screenPosition.x, screenPosition.y)); }
     }
