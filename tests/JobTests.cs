@@ -24,8 +24,7 @@ public class JobTests : GameTest
             labels.Add("Tap to Start Playing");
             Assert.Equal(labels, GUI.drawn.FindAll(d => d.kind == "label").ConvertAll(d => d.text));
         }
-        GameObject buttons = GameObject.Find("ButtonsExc(Clone)");
-        Assert.Null(buttons);
+        Assert.Null(GameObject.Find("ButtonsExc(Clone)"));
         Touch(0, 640, 360, TouchPhase.Began);
         Scenes.Frames(1);
         Assert.True(Game.isGamePlay);
@@ -484,7 +483,7 @@ public class JobTests : GameTest
         Scenes.StartLevel(1);
         Scenes.Wait(1);
         Assert.Equal(new Vector3(1280, 720, 1), GameObject.Find("Background").transform.localScale);
-        Assert.Equal(new Vector2(0, 1).y, GameObject.Find("Road").GetComponent<Renderer>().material.GetTextureOffset("_MainTex").y, 3);
+        Assert.Equal(1f, GameObject.Find("Road").GetComponent<Renderer>().material.GetTextureOffset("_MainTex").y, 3);
         Assert.Equal(5, GameObject.Find("Bus").transform.position.z, 3);
         Assert.NotEqual(Quaternion.identity, GameObject.Find("Bus/Tyre1").transform.localRotation);
         Assert.Equal(0.5f, GameObject.Find("Sign").GetComponent<Renderer>().material.color.g, 2);
