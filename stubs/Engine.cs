@@ -49,8 +49,8 @@ namespace UnityEngine
         /// <summary>Loads a scene: every object is gone, the build makes the new ones, then they wake.</summary>
         public static void LoadScene(int level, string levelName, Action build)
         {
-            foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear(); behaviours.Clear(); invokes.Clear(); destroyQueue.Clear();
+            foreach (GameObject go in objects.ToArray()) if (!go.destroyed) Remove(go);
+            invokes.Clear(); destroyQueue.Clear();
             RequestedLevel = null;
             Application.loadedLevel = level;
             Application.loadedLevelName = levelName;
