@@ -271,10 +271,10 @@ public static class Scenes
             Make("FrameRate").AddComponent<SetFPS>();
             Make("FrameCounter").AddComponent<ViewFPS>();
             Make("Screenshots").AddComponent<takeScreenshot>();
+            Solid("Instruction", null, "Untagged", 0, 0, 40).AddComponent<instruction>().gamemanager = gm;
             return;
         }
 
-        Solid("Instruction", null, "Untagged", 0, 0, 40).AddComponent<instruction>().gamemanager = gm;
         Solid("ConstructionSite", null, "Untagged", 0, 0, 200).AddComponent<level1clear>();
         Solid("TrafficLight", null, "TrafficLight", 0, 0, 50).AddComponent<TrafficLights>();
 

@@ -125,17 +125,20 @@ public class JobTests : GameTest
         Assert.False(HasButton(29));
     }
 
-    [Fact]
-    public void J6_TheFirstExcavatorInTheInstructionTriggerFreezesTimeUntilATap()
+    [Theory]
+    [InlineData(2, "Click the Lock button", "to activate Excavator Controls", "Click the Truck button")]
+    [InlineData(4, "Click the Truck button", "and drive the truck here.", "Click the Lock button")]
+    public void J6_TheFirstExcavatorInTheInstructionTriggerFreezesTimeAndShowsTheLevelsInstructionUntilATap(int level, string first, string second, string other)
     {
-        Play(1);
+        Play(level);
         GameObject trigger = GameObject.Find("Instruction"), excavator = GameObject.Find("HydraulicExcavatorPrefab");
         Engine.Send("OnTriggerEnter", GameObject.Find("TipperDumpTruckPrefab"), trigger);
         Assert.False(Game.isInstruction);
         Engine.Send("OnTriggerEnter", excavator, trigger);
         Scenes.Frames(1);
         Assert.Equal(0, Time.timeScale);
-        Assert.True(Shows("Tap to Continue"));
+        Assert.True(Shows(first) && Shows(second) && Shows("Tap to Continue"));
+        Assert.False(Shows(other));
         Touch(0, 640, 360, TouchPhase.Began);
         Assert.False(Game.isInstruction);
         Assert.Equal(1, Time.timeScale);
