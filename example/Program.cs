@@ -87,12 +87,17 @@ public static class Program
         return null;
     }
 
-    /// <summary>Prints the new log lines, then what the GUI drew in the last frame if it changed.</summary>
+    /// <summary>Prints the new log lines, then the GUITextures on the screen and what the GUI drew in the last frame, if they changed.</summary>
     static void Report()
     {
         foreach (string l in Engine.Log) Console.WriteLine("  " + l);
         Engine.Log.Clear();
         var now = new List<string>();
+        foreach (GUITexture t in GUI.textures)
+        {
+            Rect r = t.pixelInset;
+            now.Add(string.Format(Invariant, "guitexture {0} at {1:0},{2:0} {3:0}x{4:0}", t.gameObject.name, r.x, r.y, r.width, r.height));
+        }
         foreach (GUIDrawn d in GUI.drawn)
         {
             Rect r = d.position;

@@ -98,6 +98,8 @@ namespace UnityEngine
             Each("OnGUI");
             foreach (var d in destroyQueue.ToArray())
                 if (d.Key <= Time.time && destroyQueue.Remove(d)) Remove(d.Value);
+            foreach (Behaviour b in behaviours)
+                if (b is GUITexture && b.isActiveAndEnabled) GUI.textures.Add((GUITexture)b);
             Input.EndFrame();
         }
 

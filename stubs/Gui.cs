@@ -42,10 +42,13 @@ namespace UnityEngine
         public static Matrix4x4 matrix;
         /// <summary>What OnGUI drew in the last frame, in order.</summary>
         public static readonly List<GUIDrawn> drawn = new List<GUIDrawn>();
+        /// <summary>The GUITextures on the screen after the last frame: object active, component enabled.</summary>
+        public static readonly List<GUITexture> textures = new List<GUITexture>();
 
         internal static void Begin()
         {
             drawn.Clear();
+            textures.Clear();
             color = Color.white;
             depth = 0;
             skin = null;
