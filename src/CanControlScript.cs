@@ -183,12 +183,12 @@ public class CanControlScript : MonoBehaviour {
 	public void loadresources()
 	{
 		mainCanvas=GameObject.Find("Canvas");
-		if (this.gameObject.tag == "Truck") {
+		if (Buttons == null && this.gameObject.tag == "Truck") {
 
 			Buttons = Instantiate (Resources.Load ("ButtonsTruck", typeof(GameObject))) as GameObject;
 
 		}
-		if (this.gameObject.tag == "Excavator") {
+		if (Buttons == null && this.gameObject.tag == "Excavator") {
 
 			Buttons = Instantiate (Resources.Load ("ButtonsExc", typeof(GameObject))) as GameObject;
 		}
@@ -264,16 +264,14 @@ public class CanControlScript : MonoBehaviour {
 
 		// The controls are looked up by name, then by tag, and only loaded from Resources when
 		// neither exists; loadresources needs the object tagged Truck or Excavator, or Buttons
-		// stays null.
+		// stays null. Either way loadresources takes the buttons, textures and sounds.
 		Buttons = GameObject.Find ("Buttons");
 		if (Buttons == null) {
 			Buttons = GameObject.FindGameObjectWithTag ("Buttons");
 
 		}
 
-		if (Buttons == null) {
-			loadresources ();
-		}
+		loadresources ();
 
 
 		offRoad=false;

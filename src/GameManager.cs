@@ -426,7 +426,8 @@ public class GameManager : MonoBehaviour
         if (Application.loadedLevel == 2 && ButtonsTruck == null)
         {
             ButtonsTruck = GameObject.Find("ButtonsTruck(Clone)");
-            Pause = ButtonsTruck.transform.FindChild("Pause").GetComponent<GUITexture>();
+            if (ButtonsTruck != null)
+                Pause = ButtonsTruck.transform.FindChild("Pause").GetComponent<GUITexture>();
         }
         if (Application.loadedLevel == 2 && ButtonsExc == null)
         {

@@ -37,6 +37,16 @@ public class JobTests : GameTest
             Assert.True(Shows(line));
         Key(KeyCode.C);
         Assert.True(Game.isGamePlay);
+
+        // A scene that already holds its button set under the name Buttons: the truck takes it.
+        Scenes.StartLevel(1);
+        ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("ButtonsTruck", typeof(GameObject)))).name = "Buttons";
+        Scenes.Frames(1);
+        Touch(0, 640, 360, TouchPhase.Began);
+        StartEngine();
+        Assert.True(Truck.started);
+        Assert.Null(GameObject.Find("Buttons/CarON"));
+        Assert.Null(GameObject.Find("ButtonsTruck(Clone)"));
     }
 
     [Fact]
@@ -66,6 +76,12 @@ public class JobTests : GameTest
         Press(20);
         Scenes.Frames(1);
         Assert.True(HasButton(29) && HasButton(30));
+
+        // Scene 2 before the truck has made its button set: the back key still pauses.
+        Scenes.StartLevel(1);
+        Truck.enabled = false;
+        Key(KeyCode.Escape);
+        Assert.True(Game.isPause);
     }
 
     [Fact]
