@@ -757,7 +757,7 @@ public class GameManager : MonoBehaviour
 			Time.timeScale=0.0f;
 			// Unlock rule for scene 3: levels below 6 unlock their own number and levels from 6 up
 			// unlock the next, e.g. clearing 7 stores 8. The stored value is only raised. Clearing
-			// in any other scene stores 6.
+			// in any other scene raises it to 6.
 			if(Application.loadedLevel==3)
 			{
 				if(Level<6 && PlayerPrefs.GetInt("LevelsUnlocked")<Level)
@@ -765,7 +765,7 @@ public class GameManager : MonoBehaviour
 				if(Level>5 && PlayerPrefs.GetInt("LevelsUnlocked")<Level+1)
 					PlayerPrefs.SetInt("LevelsUnlocked",Level+1);
 			}
-			else
+			else if(PlayerPrefs.GetInt("LevelsUnlocked")<6)
 			{
 				PlayerPrefs.SetInt("LevelsUnlocked",6);
 			}

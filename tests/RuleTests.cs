@@ -23,9 +23,13 @@ public class RuleTests : GameTest
         }
         Assert.False(HasButton(19));
 
-        PlayerPrefs.SetInt("LevelsUnlocked", 9);
+        // Scene 2 raises it to 6, and a replay keeps what was unlocked beyond.
+        PlayerPrefs.SetInt("LevelsUnlocked", 2);
         ClearLevel(1);
         Assert.Equal(6, PlayerPrefs.GetInt("LevelsUnlocked"));
+        PlayerPrefs.SetInt("LevelsUnlocked", 9);
+        ClearLevel(1);
+        Assert.Equal(9, PlayerPrefs.GetInt("LevelsUnlocked"));
         Press(19);
         Assert.Equal(3, Application.loadedLevel);
         Assert.Equal(6, PlayerPrefs.GetInt("CurrentLevel"));
