@@ -5,7 +5,7 @@ public class normalizer : MonoBehaviour {
 	public Rect t;
 	GUITexture te;
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		
 		te = gameObject.GetComponent<GUITexture>();
 		if (gameObject.tag == "Left") {
@@ -30,7 +30,7 @@ public class normalizer : MonoBehaviour {
 		}
 	}
 	
-	void Awake () {
+	void Start () {
 		
 	}
 	

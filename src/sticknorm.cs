@@ -6,17 +6,18 @@ public class sticknorm : MonoBehaviour {
 	Rect t;
 	GUITexture te;
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 	
 	}
 
-	void Awake () {
+	void Start () {
 
 
 
 		te = gameObject.GetComponent<GUITexture>();
 
 
+		// The pad's rect is filled in its Awake, which runs before any Start.
 		// The stick is inset 3% of screen width from both edges; at 1000 px, (30, 30).
 		float x1=0.06f*Screen.width;
 		t.width = pad.t.width;			// Change Width, Height

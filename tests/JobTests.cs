@@ -529,7 +529,9 @@ public class JobTests : GameTest
         Scenes.Frames(1);
         Assert.Equal(new Rect(128, 320 / 5.5f, 320, 320), Find<GUITexture>("Joysticks/LeftPad").pixelInset);
         Assert.Equal(new Rect(896, 320 / 5.5f, 320, 320), Find<GUITexture>("Joysticks/RightPad").pixelInset);
-        Assert.Equal(38.4f, Find<GUITexture>("Joysticks/LeftPad/LeftStick").pixelInset.x, 3);
+        Rect stick = Find<GUITexture>("Joysticks/LeftPad/LeftStick").pixelInset;
+        Assert.Equal(38.4f, stick.x, 3);
+        Assert.Equal(320, stick.width);
         Joystick left = Find<Joystick>("Joysticks/LeftPad");
         Touch(4, 368, 218.18f + 80, TouchPhase.Began);
         Assert.Equal(0.5f, left.position.x, 2);
