@@ -146,7 +146,7 @@ public class DipperTruckSnowCatch : MonoBehaviour {
         if (truckcount == 2)
         {
             truckSand2.SetActive(true);
-            truckSand1.transform.parent = null;
+            truckSand2.transform.parent = null;
             for (int x = 0; x < sand.Length; x++)
             {
                 if (sand[x].name == "Sand3")
@@ -156,7 +156,7 @@ public class DipperTruckSnowCatch : MonoBehaviour {
         if (truckcount == 3)
         {
             truckSand3.SetActive(true);
-            truckSand1.transform.parent = null;
+            truckSand3.transform.parent = null;
         }
         
         snowSlip.SetActive(false);
