@@ -17,8 +17,8 @@ public class changecolor : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// With duration 2 the factor runs from 0 to 0.5 and back, one second each way.
-		float lerp = Mathf.PingPong(Time.time, duration / 2) / duration;
+		// With duration 2 the factor runs from 0 to 1 and back, one second each way.
+		float lerp = Mathf.PingPong(Time.time, duration / 2) / (duration / 2);
 		rend.material.color = Color.Lerp(colorStart, colorEnd, lerp);
 	}
 }

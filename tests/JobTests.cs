@@ -505,7 +505,7 @@ public class JobTests : GameTest
         Assert.Equal(1f, GameObject.Find("Road").GetComponent<Renderer>().material.GetTextureOffset("_MainTex").y, 3);
         Assert.Equal(5, GameObject.Find("Bus").transform.position.z, 3);
         Assert.NotEqual(Quaternion.identity, GameObject.Find("Bus/Tyre1").transform.localRotation);
-        Assert.Equal(0.5f, GameObject.Find("Sign").GetComponent<Renderer>().material.color.g, 2);
+        Assert.Equal(1f, GameObject.Find("Sign").GetComponent<Renderer>().material.color.g, 2);
         Assert.True(GameObject.Find("Follower").transform.position.z > 90);
         Transform marker = GameObject.Find("ArrowMarker").transform;
         float low = 400, high = 0;
