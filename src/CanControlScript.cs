@@ -413,12 +413,12 @@ public class CanControlScript : MonoBehaviour {
 	}
 
 	public void  StopEngineSound(){
-		soundManager [0].Stop ();
+		soundManager[EngineSound].Stop ();
 	}
 	public void  ResumeEngineSound(){
 	
-		soundManager [0].Stop ();
-		soundManager [0].Play ();
+		soundManager[EngineSound].Stop ();
+		soundManager[EngineSound].Play ();
 
 	}
 
@@ -533,7 +533,7 @@ public class CanControlScript : MonoBehaviour {
 		carSpeed= Mathf.Abs(CurrentSpeed).ToString("000");
 		// Engine pitch rises from 0.75 at rest to 1.75 at TopSpeed; a TopSpeed of zero gives an
 		// infinite or NaN pitch.
-		soundManager[0].pitch=Mathf.Abs(CurrentSpeed/TopSpeed)+0.75f;
+		soundManager[EngineSound].pitch=Mathf.Abs(CurrentSpeed/TopSpeed)+0.75f;
 		GetComponent<AudioSource>().pitch=Mathf.Abs(CurrentSpeed/TopSpeed)+0.75f;
 
 
@@ -878,9 +878,9 @@ public class CanControlScript : MonoBehaviour {
 					{
 						if(carON)
 						{
-							if(!soundManager[1].isPlaying)
+							if(!soundManager[BrakeSound].isPlaying)
 							{
-								soundManager[1].Play();
+								soundManager[BrakeSound].Play();
 							}
 							if(BrakeTexture.gameObject.activeInHierarchy)
 							{
@@ -1037,10 +1037,10 @@ public class CanControlScript : MonoBehaviour {
 	{
 	
 
-		if (carON && !soundManager[0].isPlaying) {
+		if (carON && !soundManager[EngineSound].isPlaying) {
 			
-			soundManager [0].Play ();
-			soundManager [0].loop = true;
+			soundManager[EngineSound].Play ();
+			soundManager[EngineSound].loop = true;
 		
 		}
 	}

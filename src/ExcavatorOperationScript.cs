@@ -49,9 +49,9 @@ public class ExcavatorOperationScript : MonoBehaviour
     {
         first = false;
         thisTransform = GetComponent<Transform>();
-        // Sound slots by index are 1 boom, 2 body swing, 3 bucket and 4 dipper arm. They follow
-        // the order of the sources returned under SoundManager/ExcavatorSounds, so reordering
-        // those children changes which sound plays for a motion.
+        // The sound slots ArmMovement (boom), Rotation (body swing), Scoop (bucket) and Dipper
+        // (dipper arm) follow the order of the sources returned under SoundManager/ExcavatorSounds,
+        // so reordering those children changes which sound plays for a motion.
         ExcavatorSounds = new AudioSource[GameObject.Find("SoundManager/ExcavatorSounds").transform.childCount];
         ExcavatorSounds = GameObject.Find("SoundManager/ExcavatorSounds").GetComponentsInChildren<AudioSource>();
         // Driving sounds are silenced while the arm is operated.
@@ -103,28 +103,28 @@ public class ExcavatorOperationScript : MonoBehaviour
                 // degrees per second. At a limit it stops and its sound is cut.
                 if (MovableArm.transform.rotation.eulerAngles.z <= 110f)
                 {
-                    if (!ExcavatorSounds[4].isPlaying)
-                        ExcavatorSounds[4].Play();
+                    if (!ExcavatorSounds[Dipper].isPlaying)
+                        ExcavatorSounds[Dipper].Play();
                     MovableArm.RotateAround(MovableArmRotationPoint.position, -MovableArmRotationPoint.transform.right, Time.deltaTime * 15);
                 }
                 else
                 {
-                    if (ExcavatorSounds[4].isPlaying)
-                        ExcavatorSounds[4].Stop();
+                    if (ExcavatorSounds[Dipper].isPlaying)
+                        ExcavatorSounds[Dipper].Stop();
                 }
             }
             else if (leftJoystick.position.y < 0 || (Input.GetAxis("Vertical") < 0))
             {
                 if (MovableArm.transform.rotation.eulerAngles.z >= 17f)
                 {
-                    if (!ExcavatorSounds[4].isPlaying)
-                        ExcavatorSounds[4].Play();
+                    if (!ExcavatorSounds[Dipper].isPlaying)
+                        ExcavatorSounds[Dipper].Play();
                     MovableArm.RotateAround(MovableArmRotationPoint.position, MovableArmRotationPoint.transform.right, Time.deltaTime * 15);
                 }
                 else
                 {
-                    if (ExcavatorSounds[4].isPlaying)
-                        ExcavatorSounds[4].Stop();
+                    if (ExcavatorSounds[Dipper].isPlaying)
+                        ExcavatorSounds[Dipper].Stop();
                 }
             }
         }
@@ -133,24 +133,24 @@ public class ExcavatorOperationScript : MonoBehaviour
         {
             if (leftJoystick.position.x > 0 || (Input.GetAxis("Horizontal") > 0))
             {
-                if (!ExcavatorSounds[2].isPlaying)
-                    ExcavatorSounds[2].Play();
+                if (!ExcavatorSounds[Rotation].isPlaying)
+                    ExcavatorSounds[Rotation].Play();
                 // The body swing has no limit.
                 ExcavatorBodyParent.RotateAround(RotationPoint.position, RotationPoint.up, Time.deltaTime * 15);
             }
             else if (leftJoystick.position.x < 0 || (Input.GetAxis("Horizontal") < 0))
             {
-                if (!ExcavatorSounds[2].isPlaying)
-                    ExcavatorSounds[2].Play();
+                if (!ExcavatorSounds[Rotation].isPlaying)
+                    ExcavatorSounds[Rotation].Play();
                 ExcavatorBodyParent.RotateAround(RotationPoint.position, -RotationPoint.up, Time.deltaTime * 15);
             }
         }
         else
         {
-            if (ExcavatorSounds[2].isPlaying)
-                ExcavatorSounds[2].Stop();
-            if (ExcavatorSounds[4].isPlaying)
-                ExcavatorSounds[4].Stop();
+            if (ExcavatorSounds[Rotation].isPlaying)
+                ExcavatorSounds[Rotation].Stop();
+            if (ExcavatorSounds[Dipper].isPlaying)
+                ExcavatorSounds[Dipper].Stop();
         }
 
         if (Application.platform == RuntimePlatform.WindowsEditor)
@@ -167,8 +167,8 @@ public class ExcavatorOperationScript : MonoBehaviour
                 // example, at 16 degrees the bucket holds.
                 if (BucketTransform.transform.rotation.eulerAngles.x <= 15)
                 {
-                    if (!ExcavatorSounds[3].isPlaying)
-                        ExcavatorSounds[3].Play();
+                    if (!ExcavatorSounds[Scoop].isPlaying)
+                        ExcavatorSounds[Scoop].Play();
 
                     // Any bucket movement clears both flags.
                     ScoopUp = false;
@@ -177,8 +177,8 @@ public class ExcavatorOperationScript : MonoBehaviour
                 }
                 else if (BucketTransform.transform.rotation.eulerAngles.x >= 180f)
                 {
-                    if (!ExcavatorSounds[3].isPlaying)
-                        ExcavatorSounds[3].Play();
+                    if (!ExcavatorSounds[Scoop].isPlaying)
+                        ExcavatorSounds[Scoop].Play();
 
                     ScoopUp = false;
                     ScoopDown = false;
@@ -186,8 +186,8 @@ public class ExcavatorOperationScript : MonoBehaviour
                 }
                 else
                 {
-                    if (ExcavatorSounds[3].isPlaying)
-                        ExcavatorSounds[3].Stop();
+                    if (ExcavatorSounds[Scoop].isPlaying)
+                        ExcavatorSounds[Scoop].Stop();
                     ScoopUp = true;
                 }
             }
@@ -198,24 +198,24 @@ public class ExcavatorOperationScript : MonoBehaviour
                 // the dump signal.
                 if (BucketTransform.transform.rotation.eulerAngles.x >= 300)
                 {
-                    if (!ExcavatorSounds[3].isPlaying)
-                        ExcavatorSounds[3].Play();
+                    if (!ExcavatorSounds[Scoop].isPlaying)
+                        ExcavatorSounds[Scoop].Play();
                     ScoopDown = false;
                     ScoopUp = false;
                     BucketTransform.Rotate(Vector3.left * Time.deltaTime * 20);
                 }
                 else if (BucketTransform.transform.rotation.eulerAngles.x <= 180f)
                 {
-                    if (!ExcavatorSounds[3].isPlaying)
-                        ExcavatorSounds[3].Play();
+                    if (!ExcavatorSounds[Scoop].isPlaying)
+                        ExcavatorSounds[Scoop].Play();
                     ScoopDown = false;
                     ScoopUp = false;
                     BucketTransform.Rotate(Vector3.left * Time.deltaTime * 20);
                 }
                 else
                 {
-                    if (ExcavatorSounds[3].isPlaying)
-                        ExcavatorSounds[3].Stop();
+                    if (ExcavatorSounds[Scoop].isPlaying)
+                        ExcavatorSounds[Scoop].Stop();
                     ScoopDown = true;
                 }
             }
@@ -228,37 +228,37 @@ public class ExcavatorOperationScript : MonoBehaviour
                 // second.
                 if (ExcavatorArmParent.transform.rotation.eulerAngles.z >= 3f)
                 {
-                    if (!ExcavatorSounds[1].isPlaying)
-                        ExcavatorSounds[1].Play();
+                    if (!ExcavatorSounds[ArmMovement].isPlaying)
+                        ExcavatorSounds[ArmMovement].Play();
                     ExcavatorArmParent.Rotate(Vector3.back * Time.deltaTime * 10);
                 }
                 else
                 {
-                    if (ExcavatorSounds[1].isPlaying)
-                        ExcavatorSounds[1].Stop();
+                    if (ExcavatorSounds[ArmMovement].isPlaying)
+                        ExcavatorSounds[ArmMovement].Stop();
                 }
             }
             else if (rightJoystick.position.y < 0 || (Input.GetKey(KeyCode.K)))
             {
                 if (ExcavatorArmParent.transform.rotation.eulerAngles.z <= 40f)
                 {
-                    if (!ExcavatorSounds[1].isPlaying)
-                        ExcavatorSounds[1].Play();
+                    if (!ExcavatorSounds[ArmMovement].isPlaying)
+                        ExcavatorSounds[ArmMovement].Play();
                     ExcavatorArmParent.Rotate(Vector3.forward * Time.deltaTime * 10);
                 }
                 else
                 {
-                    if (ExcavatorSounds[1].isPlaying)
-                        ExcavatorSounds[1].Stop();
+                    if (ExcavatorSounds[ArmMovement].isPlaying)
+                        ExcavatorSounds[ArmMovement].Stop();
                 }
             }
         }
         else
         {
-            if (ExcavatorSounds[1].isPlaying)
-                ExcavatorSounds[1].Stop();
-            if (ExcavatorSounds[3].isPlaying)
-                ExcavatorSounds[3].Stop();
+            if (ExcavatorSounds[ArmMovement].isPlaying)
+                ExcavatorSounds[ArmMovement].Stop();
+            if (ExcavatorSounds[Scoop].isPlaying)
+                ExcavatorSounds[Scoop].Stop();
         }
 
         // Pause reacts on touch Began, and only while play is running and not paused, over or
