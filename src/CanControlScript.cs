@@ -549,7 +549,7 @@ public class CanControlScript : MonoBehaviour {
 		{
 			if(Input.GetMouseButtonUp(0))
 			{
-				if(Truck_T.HitTest(Input.mousePosition) ||Truck_T.HitTest(Input.mousePosition))
+				if(Truck_T.HitTest(Input.mousePosition))
 				{
 					if(!DisableButtons)
 					{
@@ -563,7 +563,7 @@ public class CanControlScript : MonoBehaviour {
 
 			if(Input.GetMouseButtonUp(0))
 			{
-				if(ExcLock_T.HitTest(Input.mousePosition) ||ExcLock_T.HitTest(Input.mousePosition))
+				if(ExcLock_T.HitTest(Input.mousePosition))
 				{
 					if(!DisableButtons)
 					{
@@ -583,7 +583,7 @@ public class CanControlScript : MonoBehaviour {
 
 			if(Input.GetMouseButtonUp(0))
 			{
-				if(Exc_T.HitTest(Input.mousePosition) ||Exc_T.HitTest(Input.mousePosition))
+				if(Exc_T.HitTest(Input.mousePosition))
 				{
 					if(!DisableButtons)
 					{
@@ -686,7 +686,7 @@ public class CanControlScript : MonoBehaviour {
 				{
 					if(touch3.phase==TouchPhase.Ended)
 					{
-						if(Truck_T.HitTest(touch3.position) ||Truck_T.HitTest(touch3.position))
+						if(Truck_T.HitTest(touch3.position))
 						{
 							if(!DisableButtons)
 							{
@@ -700,7 +700,7 @@ public class CanControlScript : MonoBehaviour {
 
 					if(touch3.phase==TouchPhase.Ended)
 					{
-						if(ExcLock_T.HitTest(touch3.position) ||ExcLock_T.HitTest(touch3.position))
+						if(ExcLock_T.HitTest(touch3.position))
 						{
 							if(!DisableButtons)
 							{
@@ -718,7 +718,7 @@ public class CanControlScript : MonoBehaviour {
 					if(touch3.phase==TouchPhase.Ended)
 					{
 						
-						if(Exc_T.HitTest(touch3.position) ||Exc_T.HitTest(touch3.position))
+						if(Exc_T.HitTest(touch3.position))
 						{
 							if(!DisableButtons)
 							{
