@@ -250,10 +250,8 @@ public class CanControlScript : MonoBehaviour {
 			Joysticks.gameObject.SetActive(false);
 		}
 
-		// This array is replaced on the next line; the sound indexes rely on the child order
-		// matching EngineSound, BrakeSound, Horn, EngineStart.
-		soundManager = new AudioSource[GameObject.Find("SoundManager/VehicleSounds").transform.childCount];
-
+		// The sound indexes rely on the child order matching EngineSound, BrakeSound, Horn,
+		// EngineStart.
 		soundManager=GameObject.Find("SoundManager/VehicleSounds").GetComponentsInChildren<AudioSource>();
 
 		foreach (AudioSource c in soundManager) {

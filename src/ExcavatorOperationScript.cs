@@ -52,7 +52,6 @@ public class ExcavatorOperationScript : MonoBehaviour
         // The sound slots ArmMovement (boom), Rotation (body swing), Scoop (bucket) and Dipper
         // (dipper arm) follow the order of the sources returned under SoundManager/ExcavatorSounds,
         // so reordering those children changes which sound plays for a motion.
-        ExcavatorSounds = new AudioSource[GameObject.Find("SoundManager/ExcavatorSounds").transform.childCount];
         ExcavatorSounds = GameObject.Find("SoundManager/ExcavatorSounds").GetComponentsInChildren<AudioSource>();
         // Driving sounds are silenced while the arm is operated.
         AudioSource[] DSounds = GameObject.Find("SoundManager/VehicleSounds").GetComponentsInChildren<AudioSource>();

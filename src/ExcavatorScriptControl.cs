@@ -40,7 +40,6 @@ public class ExcavatorScriptControl : MonoBehaviour
     {
         // Each switch enables one sound group and disables the other, so only the active mode's
         // sounds can play.
-        ExcavatorSounds = new AudioSource[GameObject.Find("SoundManager/ExcavatorSounds").transform.childCount];
         ExcavatorSounds = GameObject.Find("SoundManager/ExcavatorSounds").GetComponentsInChildren<AudioSource>();
         AudioSource[] DSounds = GameObject.Find("SoundManager/VehicleSounds").GetComponentsInChildren<AudioSource>();
         foreach (AudioSource src in DSounds)
@@ -77,7 +76,6 @@ public class ExcavatorScriptControl : MonoBehaviour
 
     public void SwitchToDriving()//enable the Driving controls script
     {
-        ExcavatorSounds = new AudioSource[GameObject.Find("SoundManager/ExcavatorSounds").transform.childCount];
         ExcavatorSounds = GameObject.Find("SoundManager/ExcavatorSounds").GetComponentsInChildren<AudioSource>();
         AudioSource[] DSounds = GameObject.Find("SoundManager/VehicleSounds").GetComponentsInChildren<AudioSource>();
         foreach (AudioSource src in DSounds)
