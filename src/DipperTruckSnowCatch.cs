@@ -52,7 +52,7 @@ public class DipperTruckSnowCatch : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
-        if(gamemanager.GetComponent<GameManager>().Level != 10)
+        if(gamemanager.Level != 10)
         {
             // On every level except 10, three loads of either kind clear the level, and both
             // counters go back to 1.
@@ -64,13 +64,13 @@ public class DipperTruckSnowCatch : MonoBehaviour {
             }
         }
        
-        if(gamemanager.GetComponent<GameManager>().Level == 10)
+        if(gamemanager.Level == 10)
         {
             // Setting truckcount to 5 makes Level10b run once instead of every frame. On level 10,
             // hole fills reaching 4 clear the level and are not reset.
             if(truckcount == 4)
             {
-                gamemanager.GetComponent<GameManager>().Level10b();
+                gamemanager.Level10b();
                 truckcount = 5;
             }
             if(fillcount == 4)

@@ -100,11 +100,11 @@ public class ExcavatorOperationScript : MonoBehaviour
             {
                 // The dipper arm is held between 17 and 110 degrees of world z and turns at 15
                 // degrees per second. At a limit it stops and its sound is cut.
-                if (MovableArm.transform.rotation.eulerAngles.z <= 110f)
+                if (MovableArm.rotation.eulerAngles.z <= 110f)
                 {
                     if (!ExcavatorSounds[Dipper].isPlaying)
                         ExcavatorSounds[Dipper].Play();
-                    MovableArm.RotateAround(MovableArmRotationPoint.position, -MovableArmRotationPoint.transform.right, Time.deltaTime * 15);
+                    MovableArm.RotateAround(MovableArmRotationPoint.position, -MovableArmRotationPoint.right, Time.deltaTime * 15);
                 }
                 else
                 {
@@ -114,11 +114,11 @@ public class ExcavatorOperationScript : MonoBehaviour
             }
             else if (leftJoystick.position.y < 0 || (Input.GetAxis("Vertical") < 0))
             {
-                if (MovableArm.transform.rotation.eulerAngles.z >= 17f)
+                if (MovableArm.rotation.eulerAngles.z >= 17f)
                 {
                     if (!ExcavatorSounds[Dipper].isPlaying)
                         ExcavatorSounds[Dipper].Play();
-                    MovableArm.RotateAround(MovableArmRotationPoint.position, MovableArmRotationPoint.transform.right, Time.deltaTime * 15);
+                    MovableArm.RotateAround(MovableArmRotationPoint.position, MovableArmRotationPoint.right, Time.deltaTime * 15);
                 }
                 else
                 {
@@ -164,7 +164,7 @@ public class ExcavatorOperationScript : MonoBehaviour
                 // Euler x wraps between 0 and 360, so the curl range is split into two tests: up
                 // to 15, and from 180 upward. Inside 15..180 curling stops and ScoopUp is set. For
                 // example, at 16 degrees the bucket holds.
-                if (BucketTransform.transform.rotation.eulerAngles.x <= 15)
+                if (BucketTransform.rotation.eulerAngles.x <= 15)
                 {
                     if (!ExcavatorSounds[Scoop].isPlaying)
                         ExcavatorSounds[Scoop].Play();
@@ -174,7 +174,7 @@ public class ExcavatorOperationScript : MonoBehaviour
                     ScoopDown = false;
                     BucketTransform.Rotate(Vector3.right * Time.deltaTime * 20);
                 }
-                else if (BucketTransform.transform.rotation.eulerAngles.x >= 180f)
+                else if (BucketTransform.rotation.eulerAngles.x >= 180f)
                 {
                     if (!ExcavatorSounds[Scoop].isPlaying)
                         ExcavatorSounds[Scoop].Play();
@@ -195,7 +195,7 @@ public class ExcavatorOperationScript : MonoBehaviour
                 // Opening runs while x is 300 or more, or 180 or less. Strictly between 180 and
                 // 300 the bucket holds and ScoopDown is set, which DipperTruckSnowCatch treats as
                 // the dump signal.
-                if (BucketTransform.transform.rotation.eulerAngles.x >= 300)
+                if (BucketTransform.rotation.eulerAngles.x >= 300)
                 {
                     if (!ExcavatorSounds[Scoop].isPlaying)
                         ExcavatorSounds[Scoop].Play();
@@ -203,7 +203,7 @@ public class ExcavatorOperationScript : MonoBehaviour
                     ScoopUp = false;
                     BucketTransform.Rotate(Vector3.left * Time.deltaTime * 20);
                 }
-                else if (BucketTransform.transform.rotation.eulerAngles.x <= 180f)
+                else if (BucketTransform.rotation.eulerAngles.x <= 180f)
                 {
                     if (!ExcavatorSounds[Scoop].isPlaying)
                         ExcavatorSounds[Scoop].Play();
@@ -225,7 +225,7 @@ public class ExcavatorOperationScript : MonoBehaviour
             {
                 // The boom is held between 3 and 40 degrees of world z and turns at 10 degrees per
                 // second.
-                if (ExcavatorArmParent.transform.rotation.eulerAngles.z >= 3f)
+                if (ExcavatorArmParent.rotation.eulerAngles.z >= 3f)
                 {
                     if (!ExcavatorSounds[ArmMovement].isPlaying)
                         ExcavatorSounds[ArmMovement].Play();
@@ -239,7 +239,7 @@ public class ExcavatorOperationScript : MonoBehaviour
             }
             else if (rightJoystick.position.y < 0 || (Input.GetKey(KeyCode.K)))
             {
-                if (ExcavatorArmParent.transform.rotation.eulerAngles.z <= 40f)
+                if (ExcavatorArmParent.rotation.eulerAngles.z <= 40f)
                 {
                     if (!ExcavatorSounds[ArmMovement].isPlaying)
                         ExcavatorSounds[ArmMovement].Play();
