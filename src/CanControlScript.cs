@@ -653,23 +653,23 @@ public class CanControlScript : MonoBehaviour {
 		#endregion
 
 		#region Touch
-		foreach(Touch touch3 in Input.touches)
+		foreach(Touch touch in Input.touches)
 		{
 
 			// Pause, horn, gear, pedals and vehicle switching respond only during active, unpaused
 			// play after the engine is started; the start and camera buttons below sit outside
 			// this check.
 			if(gameController.isGamePlay && !gameController.isPause && !gameController.isGameOver && !gameController.isLevelClear && started) {
-				if(touch3.phase==TouchPhase.Began && PauseT.HitTest(touch3.position))
+				if(touch.phase==TouchPhase.Began && PauseT.HitTest(touch.position))
 				{
 					Buttons.SetActive(false);
 					gameController.isPause=true;
 				}
-				if(touch3.phase==TouchPhase.Began && Horn_T.HitTest(touch3.position) && !soundManager[Horn].isPlaying)
+				if(touch.phase==TouchPhase.Began && Horn_T.HitTest(touch.position) && !soundManager[Horn].isPlaying)
 				{
 					soundManager[Horn].Play();
 				}
-				if(touch3.phase==TouchPhase.Began && gearT.HitTest(touch3.position) && !DisableButtons)
+				if(touch.phase==TouchPhase.Began && gearT.HitTest(touch.position) && !DisableButtons)
 				{
 					// A new gear change is only accepted while the handle rests exactly at an end
 					// stop, so taps during the animation are ignored.
@@ -682,9 +682,9 @@ public class CanControlScript : MonoBehaviour {
 
 				if(gameObject.tag=="Excavator")
 				{
-					if(touch3.phase==TouchPhase.Ended)
+					if(touch.phase==TouchPhase.Ended)
 					{
-						if(Truck_T.HitTest(touch3.position))
+						if(Truck_T.HitTest(touch.position))
 						{
 							if(!DisableButtons)
 							{
@@ -696,9 +696,9 @@ public class CanControlScript : MonoBehaviour {
 
 					}
 
-					if(touch3.phase==TouchPhase.Ended)
+					if(touch.phase==TouchPhase.Ended)
 					{
-						if(ExcLock_T.HitTest(touch3.position))
+						if(ExcLock_T.HitTest(touch.position))
 						{
 							if(!DisableButtons)
 							{
@@ -713,10 +713,10 @@ public class CanControlScript : MonoBehaviour {
 
 				if(gameObject.tag=="Truck")
 				{
-					if(touch3.phase==TouchPhase.Ended)
+					if(touch.phase==TouchPhase.Ended)
 					{
 						
-						if(Exc_T.HitTest(touch3.position))
+						if(Exc_T.HitTest(touch.position))
 						{
 							if(!DisableButtons)
 							{
@@ -733,9 +733,9 @@ public class CanControlScript : MonoBehaviour {
 
 				// Throttle is applied on Moved only, so a finger held perfectly still on the pedal
 				// adds no torque that frame.
-				if(touch3.phase== TouchPhase.Moved)
+				if(touch.phase== TouchPhase.Moved)
 				{
-					if(AccTexture.HitTest(touch3.position) || AccTouchedTexture.HitTest(touch3.position))
+					if(AccTexture.HitTest(touch.position) || AccTouchedTexture.HitTest(touch.position))
 					{
 						if(!DisableButtons)
 						{
@@ -841,9 +841,9 @@ public class CanControlScript : MonoBehaviour {
 
 				}
 
-				if(touch3.phase== TouchPhase.Ended)
+				if(touch.phase== TouchPhase.Ended)
 				{
-					if(AccTexture.HitTest(touch3.position) || AccTouchedTexture.HitTest(touch3.position))
+					if(AccTexture.HitTest(touch.position) || AccTouchedTexture.HitTest(touch.position))
 					{
 						if(AccTouchedTexture.gameObject.activeInHierarchy)
 						{
@@ -870,9 +870,9 @@ public class CanControlScript : MonoBehaviour {
 
 
 
-				if(touch3.phase == TouchPhase.Moved)
+				if(touch.phase == TouchPhase.Moved)
 				{
-					if(BrakeTexture.HitTest(touch3.position) || BrakeTouchedTexture.HitTest(touch3.position))
+					if(BrakeTexture.HitTest(touch.position) || BrakeTouchedTexture.HitTest(touch.position))
 					{
 						if(carON)
 						{
@@ -895,9 +895,9 @@ public class CanControlScript : MonoBehaviour {
 						}
 					}
 				}
-				if(touch3.phase == TouchPhase.Ended)
+				if(touch.phase == TouchPhase.Ended)
 				{
-					if(BrakeTexture.HitTest(touch3.position) || BrakeTouchedTexture.HitTest(touch3.position))
+					if(BrakeTexture.HitTest(touch.position) || BrakeTouchedTexture.HitTest(touch.position))
 					{
 						if(BrakeTouchedTexture.gameObject.activeInHierarchy)
 						{
@@ -920,7 +920,7 @@ public class CanControlScript : MonoBehaviour {
 			}
 			// The first tap on the start button starts the level timer and the ignition sound; the
 			// looping engine sound follows after 2 seconds. carON then stays true.
-			if(touch3.phase == TouchPhase.Ended && carON_T.HitTest(touch3.position))
+			if(touch.phase == TouchPhase.Ended && carON_T.HitTest(touch.position))
 			{
 				if(!carON)
 				{
@@ -936,7 +936,7 @@ public class CanControlScript : MonoBehaviour {
 			}
 
 
-			if(touch3.phase == TouchPhase.Ended && Camera_T.HitTest(touch3.position))
+			if(touch.phase == TouchPhase.Ended && Camera_T.HitTest(touch.position))
 			{
 				gameObject.GetComponentInChildren<CameraChangeScript>().SwitchCamera();
 
@@ -949,12 +949,12 @@ public class CanControlScript : MonoBehaviour {
 		#region Steering Wheel
 
 		if (WheelTouched) {
-			foreach( Touch touch4 in Input.touches ) {
+			foreach( Touch touch in Input.touches ) {
 				// Follows only the finger that grabbed the wheel; touchPos keeps its last value
 				// after that finger lifts.
-				if( touch4.fingerId == touchId ) { // WheelTouched
-					touchPos = touch4.position;
-					if( touch4.phase == TouchPhase.Ended || touch4.phase == TouchPhase.Canceled) {
+				if( touch.fingerId == touchId ) { // WheelTouched
+					touchPos = touch.position;
+					if( touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
 						WheelTouched = false;
 					}
 				}
@@ -1046,15 +1046,15 @@ public class CanControlScript : MonoBehaviour {
 	/// Each collision takes away 15 health, with a floor of 0. Objects tagged IgnoreCollision cost
 	/// nothing, and the red tint is skipped for traffic cars and road barriers.
 	/// </summary>
-	void OnCollisionEnter(Collision box)
+	void OnCollisionEnter(Collision other)
 	{
-		if (box.gameObject.tag != "IgnoreCollision") {
+		if (other.gameObject.tag != "IgnoreCollision") {
 						
 			truckHealth -= 15.0f;
-			if(box.gameObject.tag=="trafficCar")
+			if(other.gameObject.tag=="trafficCar")
 			{
 			}
-			else if(box.gameObject.tag!="RoadBarrier")
+			else if(other.gameObject.tag!="RoadBarrier")
 			{
 				truckHealthLerp=true;
 			}

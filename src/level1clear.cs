@@ -12,12 +12,12 @@ public class level1clear : MonoBehaviour {
 	
 	}
 
-	void OnTriggerEnter(Collider excc)
+	void OnTriggerEnter(Collider other)
 	{
 		Debug.Log("Exc Here");
 		// A collider tagged Clear stores isCleared as 1 in PlayerPrefs, which persists between
 		// sessions.
-		if(excc.gameObject.tag=="Clear")
+		if(other.gameObject.tag=="Clear")
 		{
 			Debug.Log("Finish");
 			PlayerPrefs.SetInt("isCleared", 1);

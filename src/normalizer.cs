@@ -3,11 +3,11 @@ using UnityEngine;
 public class normalizer : MonoBehaviour {
 	
 	public Rect t;
-	GUITexture te;
+	GUITexture padTexture;
 	// Use this for initialization
 	void Awake () {
 		
-		te = gameObject.GetComponent<GUITexture>();
+		padTexture = gameObject.GetComponent<GUITexture>();
 		if (gameObject.tag == "Left") {
 			// The pad is square, a quarter of the screen width; at 1000 px it is 250 px, inset at
 			// (100, 45).
@@ -16,7 +16,7 @@ public class normalizer : MonoBehaviour {
 			t.height = 0.25f*Screen.width;
 			t.x = left/2.5f;
 			t.y = (left/5.5f);
-			te.pixelInset=t;
+			padTexture.pixelInset=t;
 		}
 		
 		if (gameObject.tag == "Right") {
@@ -26,7 +26,7 @@ public class normalizer : MonoBehaviour {
 			// At 1000 px wide, x is 700, so the pad ends at 950.
 			t.x = (right*7)/2.5f;
 			t.y = (right/5.5f);
-			te.pixelInset=t;
+			padTexture.pixelInset=t;
 		}
 	}
 	
