@@ -29,7 +29,7 @@ public class CameraChangeScript : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if(Input.GetKeyDown(KeyCode.C) == true){
+		if(Input.GetKeyDown(KeyCode.C)){
 			// The wrap point is fixed at 2, so the cycle always runs through cameras 0, 1 and 2;
 			// the array needs at least three entries.
 			if(cameraIndex >= 2){
